@@ -54,9 +54,9 @@ namespace AppServerStandIn
 
         public int ProgramLogin(object[] pDataIN, out object[] pDataOUT, out string pStError)
         {
-            Console.WriteLine("ProgramLogin " + pDataIN[0]);
+            Console.WriteLine("ProgramLogin " + pDataIN.FirstOrDefault());
             pDataOUT = new object[0];
-            if (string.IsNullOrEmpty(pDataIN[0] as string) || pDataIN.Length < 2 || string.IsNullOrEmpty(pDataIN[1] as string))
+            if (pDataIN.Length < 2 || string.IsNullOrEmpty(pDataIN[0] as string) || string.IsNullOrEmpty(pDataIN[1] as string))
             {
                 pStError = "Usuario o clave vacios";
                 return 1;
