@@ -64,6 +64,8 @@ namespace AppServerBridge
         {
             g_valueA = valueA;
             g_valueB = valueB;
+            if (com != null)
+                ((IClientChannel)com).Abort();
             com = new KactusDiscovery.ServiceWrapper<ServiceReference.IAppServerService>(valueA, valueB).Channel;
         }
 
@@ -85,11 +87,10 @@ namespace AppServerBridge
                 var result = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
                 return (result ?? DBNull.Value);
             }
-            catch (TimeoutException)
+            catch (TimeoutException e)
             {
                 InicializaServer();
-                var result = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                return (result ?? DBNull.Value);
+                throw new COMException(e.GetType().FullName + Message);
             }
             catch (Exception e)
             {
@@ -295,13 +296,13 @@ namespace AppServerBridge
             {
                 p_data_out = 0;
                 p_txtError = e.Message;
-                return 0;
+                return 1;
             }
             catch (TimeoutException e)
             {
                 p_data_out = 0;
                 p_txtError = e.Message;
-                return 0;
+                return 1;
             }
             catch (Exception e)
             {
@@ -487,13 +488,10 @@ namespace AppServerBridge
                 pDataOUT = p_data_outa;
                 return valor;
             }
-            catch (TimeoutException)
+            catch (TimeoutException e)
             {
                 InicializaServer();
-                dat = (object[])pDataIN;
-                valor = com.EjecutarSQL(dat, out p_data_outa, out pStError);
-                pDataOUT = p_data_outa;
-                return valor;
+                throw new COMException(e.GetType().FullName + "  " + Message);
             }
             catch (Exception e)
             {

@@ -61,6 +61,10 @@ namespace AppServerBridge.Tests
 
             Assert.Equal(1, Login("", out data, out error));
             Assert.Equal("Usuario o clave vacios", error);
+
+            host.Abort();
+            Assert.Equal(1, client.ProgramLogin(new object[] { "ana", "secreto" }, out data, out error));
+            Assert.NotEmpty(error);
         }
 
         [Fact]
@@ -154,11 +158,12 @@ namespace AppServerBridge.Tests
             Assert.Contains("'Ninguno'", Assert.Throws<COMException>(() => client.AS_GetParams("Ninguno", ref ownerData)).Message);
         }
 
+        // Under Mono the first call after a server restart times out.
         [Fact]
-        public void AfterAServerRestartRetryingCallsLogInAgainAndGenericFails()
+        public void AfterAServerRestartCallsLogInAgainAndTimedOutUpdatesAreNotSentAgain()
         {
             LoginAndKeep("Ciudades", "1;Cali");
-            int recsOut;
+            int recsOut, errorCount;
             object parameters = DBNull.Value, data;
             string error;
 
@@ -166,6 +171,11 @@ namespace AppServerBridge.Tests
             Assert.Equal("1;Cali", client.AS_GetRecords("Ciudades", -1, out recsOut, 0, null, ref parameters, ref ownerData));
 
             Restart();
+            Assert.Contains("El tiempo de inactividad ha sido superado", Assert.Throws<COMException>(() => client.AS_ApplyUpdates("Ciudades", "2;Buga", -1, out errorCount, ref ownerData)).Message);
+            Assert.Equal("1;Cali", client.AS_GetRecords("Ciudades", -1, out recsOut, 0, null, ref parameters, ref ownerData));
+
+            Restart();
+            Assert.Contains("El tiempo de inactividad ha sido superado", Assert.Throws<COMException>(() => client.EjecutarSQL(new object[] { "SELECT 2" }, out data, out error)).Message);
             Assert.Equal(0, client.EjecutarSQL(new object[] { "SELECT 2" }, out data, out error));
 
             Restart();
