@@ -8,7 +8,7 @@ namespace AppServerBridge
     [Guid("D5DC60DF-FDA6-4C79-8065-2263FEEB6968")]
     public interface IComAppServer
     {
-        void Set_Appserver([InAttribute] string valueA, [InAttribute] string valueB);
+        void Set_Appserver([InAttribute] string host, [InAttribute] string port);
 
         [return: MarshalAsAttribute(UnmanagedType.I4)]
         int ProgramLogin([InAttribute] object p_data_in, out object p_data_out, [Out] out string p_txtError);
@@ -43,8 +43,8 @@ namespace AppServerBridge
         private object g_data_in;
         private object g_data_out;
         private string g_Txterror;
-        private string g_valueA;
-        private string g_valueB;
+        private string g_host;
+        private string g_port;
 
         public ComAppServerClient()
         {
@@ -53,20 +53,20 @@ namespace AppServerBridge
 
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_host, g_port);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw new COMException(g_Txterror);
             }
         }
 
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string host, string port)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_host = host;
+            g_port = port;
             if (com != null)
                 ((IClientChannel)com).Abort();
-            com = new KactusDiscovery.ServiceWrapper<ServiceReference.IAppServerService>(valueA, valueB).Channel;
+            com = new KactusDiscovery.ServiceWrapper<ServiceReference.IAppServerService>(host, port).Channel;
         }
 
         [return: MarshalAs(UnmanagedType.Struct)]
