@@ -282,9 +282,8 @@ namespace AppServerBridge
             try
             {
                 g_data_in = p_data_in;
-                object[] dat = (object[])p_data_in;
                 object[] p_data_outa;
-                int valor = com.ProgramLogin(dat, out p_data_outa, out p_txtError);
+                int valor = com.ProgramLogin((object[])p_data_in, out p_data_outa, out p_txtError);
                 p_data_out = p_data_outa;
                 return valor;
             }
@@ -392,9 +391,8 @@ namespace AppServerBridge
         {
             try
             {
-                object[] pArrProgramaa = (object[])pArrPrograma;
                 object[] pDataOUTa;
-                com.BuscarPathProgramaArreglo(pArrProgramaa, pStParams, pStTipUsua, pStCodUsua, out pDataOUTa);
+                com.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out pDataOUTa);
                 pDataOUT = pDataOUTa;
             }
             catch (System.ServiceModel.FaultException e)
@@ -418,9 +416,7 @@ namespace AppServerBridge
         {
             try
             {
-                object[] g_data_in = (object[])pDataIN;
-                int valor = com.GenerarRMT(g_data_in);
-                return valor;
+                return com.GenerarRMT((object[])pDataIN);
             }
             catch (System.ServiceModel.FaultException e)
             {
@@ -443,8 +439,7 @@ namespace AppServerBridge
         {
             try
             {
-                object[] g_data_in = (object[])pDataIN;
-                com.AsignaEmpresa(g_data_in);
+                com.AsignaEmpresa((object[])pDataIN);
             }
             catch (System.ServiceModel.FaultException e)
             {
@@ -465,14 +460,12 @@ namespace AppServerBridge
         }
         public int EjecutarSQL(object pDataIN, out object pDataOUT, out string pStError)
         {
-            object[] dat;
             object[] p_data_outa;
             int valor;
 
             try
             {
-                dat = (object[])pDataIN;
-                valor = com.EjecutarSQL(dat, out p_data_outa, out pStError);
+                valor = com.EjecutarSQL((object[])pDataIN, out p_data_outa, out pStError);
                 pDataOUT = p_data_outa;
                 return valor;
             }
@@ -483,8 +476,7 @@ namespace AppServerBridge
             catch (CommunicationException)
             {
                 InicializaServer();
-                dat = (object[])pDataIN;
-                valor = com.EjecutarSQL(dat, out p_data_outa, out pStError); 
+                valor = com.EjecutarSQL((object[])pDataIN, out p_data_outa, out pStError); 
                 pDataOUT = p_data_outa;
                 return valor;
             }
